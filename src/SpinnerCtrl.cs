@@ -45,15 +45,15 @@ public class SpinnerCtrl : MonoBehaviour {
 		}
 	}
 
-	public void FollowMe(float angel) {
+	public void FollowMe(float angle) {
 		if (mRotateCtrl != null) {
-			mRotateCtrl.FollowMe (angel);
+			mRotateCtrl.FollowMe (angle);
 		}
 	}
 
-	public void UpdateAngelSpeed(float angel){
+	public void UpdateAngleSpeed(float angle){
 		if (mRotateCtrl != null) {
-			mRotateCtrl.UpdateAngelSpeed (angel);
+			mRotateCtrl.UpdateAngleSpeed (angle);
 		}
 	}
 		
@@ -158,9 +158,9 @@ public class SpinnerCtrl : MonoBehaviour {
 		}
 
 		var force = dis / deltaTime;
-		var drageVec = CalculateDragVector (startPos,endPos,centerPos);
+		var dragVec = CalculateDragVector (startPos,endPos,centerPos);
 
-		var rotateForce = force * drageVec;
+		var rotateForce = force * dragVec;
 		Debug.Log ("rotateForce:" + rotateForce + " force:" + force + " time:" + deltaTime);
 
 		if (mRotateCtrl != null) {

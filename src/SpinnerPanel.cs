@@ -88,7 +88,7 @@ public class SpinnerPanel : MonoBehaviour, IDragHandler, IBeginDragHandler, IPoi
 	}
 		
 
-	private float ClaAngel(Vector2 startPos,Vector2 endPos){
+	private float CalAngle(Vector2 startPos,Vector2 endPos){
 		float cc = CalCC (startPos, endPos, mCenterPos);
 		float angle = Vector2.Angle (startPos - mCenterPos, endPos - mCenterPos) * Mathf.Sign (cc);
 		return angle;
@@ -97,7 +97,7 @@ public class SpinnerPanel : MonoBehaviour, IDragHandler, IBeginDragHandler, IPoi
 	void Update(){
 		if (mStart) {
 			if (Time.time - mLastPosTime > LONG_PRESS_TIME) {
-				mSpinnerCtrl.UpdateAngelSpeed (0);
+				mSpinnerCtrl.UpdateAngleSpeed (0);
 				mStart = false;
 			}
 		}
@@ -112,8 +112,8 @@ public class SpinnerPanel : MonoBehaviour, IDragHandler, IBeginDragHandler, IPoi
 			if (Vector2.Distance (mLastPos, position) < MOVING_DISTANCE) {
 				return;
 			}
-			float angle = ClaAngel (mLastPos, position);
-			mSpinnerCtrl.UpdateAngelSpeed (angle / deltaTime);
+			float angle = CalAngle (mLastPos, position);
+			mSpinnerCtrl.UpdateAngleSpeed (angle / deltaTime);
 		}
 
 		if (mInRange) {

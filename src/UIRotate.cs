@@ -31,8 +31,8 @@ public class UIRotate : MonoBehaviour {
     void Update()
     {
 		if (mTrans != null && mCurrSpeed != 0) {
-			var angel = mCurrSpeed * Time.deltaTime;
-			mTrans.Rotate (new Vector3 (0,0,angel));
+			var angle = mCurrSpeed * Time.deltaTime;
+			mTrans.Rotate (new Vector3 (0,0,angle));
 
 			SetPitchBySpeed (Mathf.Abs (mCurrSpeed));
 			if (Mathf.Abs (mCurrSpeed) <= STOP_SPEED) {
@@ -40,26 +40,26 @@ public class UIRotate : MonoBehaviour {
 			} else {
 				mCurrSpeed = mCurrSpeed - Time.deltaTime * RESISTANCE * Mathf.Sign (mCurrSpeed);
 			}
-			mRotateLapCount += Mathf.Abs (angel);
+			mRotateLapCount += Mathf.Abs (angle);
 		}
     }
 
-	public void FollowMe(float angel){
+	public void FollowMe(float angle){
 		if (mCurrSpeed == 0) {
-			this.transform.Rotate (new Vector3 (0, 0, angel));
+			this.transform.Rotate (new Vector3 (0, 0, angle));
 		}
 	}
 
-	public void UpdateAngelSpeed(float angel){
+	public void UpdateAngleSpeed(float angle){
 		if (mCurrSpeed == 0) {
 			mRotateLapCount = 0;
 		}
-		if (Mathf.Abs (angel) > MAX_SPEED) {
-			mCurrSpeed = Mathf.Sign (angel) * MAX_SPEED;
+		if (Mathf.Abs (angle) > MAX_SPEED) {
+			mCurrSpeed = Mathf.Sign (angle) * MAX_SPEED;
 		} else {
-			mCurrSpeed = angel;
+			mCurrSpeed = angle;
 		}
-		Debug.Log ("UpdateAngelSpeed angel:" + angel + " speed:" + mCurrSpeed);
+		Debug.Log ("UpdateAngleSpeed angle:" + angle + " speed:" + mCurrSpeed);
 		SetPitchBySpeed (Mathf.Abs (mCurrSpeed));
 
 		this.gameObject.SendMessageUpwards ("RotateStarted");
