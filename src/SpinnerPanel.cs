@@ -39,7 +39,7 @@ public class SpinnerPanel : MonoBehaviour, IDragHandler, IBeginDragHandler, IPoi
 	void Awake()
 	{
 		CanvasScaler cs = transform.root.GetComponent<CanvasScaler> ();
-		mScreenScale = (float)Screen.width / cs.referenceResolution.x;
+		mScreenScale = Screen.width / cs.referenceResolution.x;
 		SPINNER_R = mScreenScale * 2000;
 		MOVING_DISTANCE = mScreenScale * 10;
 	}
@@ -47,7 +47,7 @@ public class SpinnerPanel : MonoBehaviour, IDragHandler, IBeginDragHandler, IPoi
 	// Use this for initialization
 	void Start () {
 		mGm = this.transform.parent.GetComponent<GameMain> ();
-		mCenterPos = new Vector2 ((float)(Screen.width / 2), (float)(Screen.height / 2));
+		mCenterPos = new Vector2 (Screen.width / 2, Screen.height / 2);
 	}
 
 	public void SetSpinner(SpinnerCtrl sc)
@@ -118,7 +118,7 @@ public class SpinnerPanel : MonoBehaviour, IDragHandler, IBeginDragHandler, IPoi
 
 		if (mInRange) {
 			mLastPos = position;
-			mLastPosTime = (float)Time.time;
+			mLastPosTime = Time.time;
 			mStart = true;
 		} else {
 			mStart = false;
