@@ -179,41 +179,33 @@ public class SpinnerCtrl : MonoBehaviour {
 
 	private double CalculateDragVector(Vector2 startPos,Vector2 endPos,Vector2 centerPos)
 	{
-		double vec = 0;
-
 		double a = vectorDistance (startPos, endPos);
 		double b = vectorDistance (startPos, centerPos);
 		double c = vectorDistance (endPos, centerPos);
 		if (c <= 0.000001 || b <= 0.000001) {
-			vec = 0;
-			return vec;
+			return 0;
 		}
 		if (a <= 0.000001) {
-			vec = b;
-			return vec;
+			return b;
 		}
 
 		if (c * c >= a * a + b * b) {
-			vec = b;
-			return vec;
+			return b;
 		}
 
 		if (b * b >= a * a + c * c) {
-			vec = c;
-			return vec;
+			return c;
 		}
 
 		double p = (a + b + c) / 2;
 		double s = Math.Sqrt (p * (p - a) * (p - b) * (p - c));
-		vec = 2 * s / a;
+		double vec = 2 * s / a;
 
 		Debug.Log ("CalculateDragVector:" + vec);
 		return vec;
 	}
 
 	private double vectorDistance(Vector2 a,Vector2 b){
-		double dis = 0;
-		dis = Math.Sqrt ((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
-		return dis;
+		return Math.Sqrt ((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
 	}
 }
